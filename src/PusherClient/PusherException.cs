@@ -1,0 +1,15 @@
+using System;
+
+namespace PusherClient
+{
+	public class PusherException : Exception
+	{
+		public ErrorCodes PusherCode { get; }
+
+		public PusherException(string message, ErrorCodes code)
+			: base(message)
+		{
+			PusherCode = code;
+		}
+	}
+}
