@@ -1,6 +1,5 @@
 using Admin_Panel_Escrow.Objects;
 using Admin_Panel_Escrow.Objects.DealObjects;
-using Admin_Panel_Escrow.XAMLObjects;
 using System.Collections.Generic;
 
 
@@ -38,7 +37,6 @@ namespace Admin_Panel_Escrow.HttpDataFeed
 
             DepositController dc = new DepositController();
 
-            // Deposits are loaded only here; Refresh leaves this list as it was at construction.
             Deposits = dc.GetDeposits();
 
 
@@ -79,6 +77,9 @@ namespace Admin_Panel_Escrow.HttpDataFeed
         /// </summary>
         public void Refresh()
         {
+            DepositController dc = new DepositController();
+
+            Deposits = dc.GetDeposits();
 
             UsersController rc = new UsersController();
 

@@ -10,31 +10,31 @@ namespace Admin_Panel_Escrow.Objects
     public class Deposit
     {
         [DataMember]
-        public int id;
+        public int id { get; set; }
 
         [DataMember]
-        public int user_id;
+        public int user_id { get; set; }
 
         [DataMember]
-        public string status;
+        public string status { get; set; }
 
         [DataMember]
-        public string currency_name;
+        public string currency_name { get; set; }
 
         [DataMember]
-        public string txn_id;
+        public string txn_id { get; set; }
 
         [DataMember]
-        public string address;
+        public string address { get; set; }
 
         [DataMember]
-        public string tag;
+        public string tag { get; set; }
 
         [DataMember]
-        public string amount;
+        public string amount { get; set; }
 
         [DataMember]
-        public string created_at;
+        public string created_at { get; set; }
 
         public Deposit() { }
     }

@@ -8,7 +8,7 @@ using System.Windows.Documents;
 using Admin_Panel_Escrow.ChatObj;
 using Admin_Panel_Escrow.HttpDataFeed;
 using Admin_Panel_Escrow.Objects;
-using Admin_Panel_Escrow.Objects.Media;
+using static Admin_Panel_Escrow.Objects.Media;
 using Admin_Panel_Escrow.PushCl;
 using PusherClient;
 
@@ -115,7 +115,7 @@ namespace Admin_Panel_Escrow.Views
 
             prChannel.Bind("msg.simple.created", (mess) =>
             {
-                var response = new JSON.JsonDecoder<MsgStruct>(mess.data.ToString());
+                var response = new HttpDataFeed.JSON.JsonDecoder<MsgStruct>(mess.data.ToString());
                 response.FromJson();
                 MsgBody msg = response.DecodedObject.message;
                 ((IProgress<MsgBody>)progress).Report(msg);

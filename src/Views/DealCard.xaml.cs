@@ -7,7 +7,7 @@ using Admin_Panel_Escrow.Objects.DealObjects;
 using Admin_Panel_Escrow.Objects;
 using Admin_Panel_Escrow.HttpDataFeed;
 using Admin_Panel_Escrow.Objects.OptionalObjects;
-using Admin_Panel_Escrow.Objects.Media;
+using static Admin_Panel_Escrow.Objects.Media;
 
 namespace Admin_Panel_Escrow.Views
 {

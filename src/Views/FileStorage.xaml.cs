@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Admin_Panel_Escrow.Objects.Media;
+using static Admin_Panel_Escrow.Objects.Media;
 
 namespace Admin_Panel_Escrow.Views
 {
