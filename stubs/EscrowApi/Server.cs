@@ -122,7 +122,7 @@ namespace EscrowApi
             api.MapGet("/depos", () => Success("deposits", List("deposits")));
 
             api.MapGet("/disputes", (string? status) =>
-                Success("disputes", List("disputes").Where(d => status == null || (string?)d!["status"] == status)));
+                Success("disputes", List("disputes").Where(d => (string?)d!["status"] == status)));
 
             api.MapGet("/purses", (string? user_id) =>
             {
