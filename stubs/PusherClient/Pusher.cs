@@ -81,6 +81,10 @@ namespace PusherClient
             return Task.FromResult(channel);
         }
 
+        /// <summary>
+        /// Completes once the connection is established or has failed; a failure is reported only
+        /// through Error and ConnectionStateChanged.
+        /// </summary>
         public Task ConnectAsync()
         {
             lock (sync)
@@ -231,12 +235,12 @@ namespace PusherClient
         {
             PusherException error = new PusherException("WebSocket error: " + exception?.Message, ErrorCodes.ConnectionFailed);
             RaiseError(error);
-            connected?.TrySetException(error);
+            connected?.TrySetResult(false);
         }
 
         private void OnSocketClosed()
         {
-            connected?.TrySetException(new PusherException("The connection closed before it was established", ErrorCodes.ConnectionFailed));
+            connected?.TrySetResult(false);
             SetState(ConnectionState.Disconnected);
         }
 
