@@ -15,7 +15,7 @@ namespace Admin_Panel_Escrow.HttpDataFeed
     /// </summary>
     class Client
     {
-        private const string API_LINK = "http://dev-escrow.example/api/";
+        private const string API_LINK = "https://dev-escrow.example/api/";
 
         private static Client instance = null;
 

@@ -19,7 +19,7 @@ namespace Admin_Panel_Escrow.PushCl
         String token;
         int disputeId;
 
-        private const string AUTH_LINK = "http://dev-escrow.example/api/broadcasting/auth";
+        private const string AUTH_LINK = "https://dev-escrow.example/api/broadcasting/auth";
         
         Admin_Panel_Escrow.HttpDataFeed.Client httpClient;
         /// <summary>

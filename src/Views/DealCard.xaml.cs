@@ -38,8 +38,8 @@ namespace Admin_Panel_Escrow.Views
 
         /// <summary>
         /// Fields are filled on Loaded rather than in the constructor. Every nested part of data
-        /// (location, direction, exchange, fiat, crypto) and both users must be non-null, or this
-        /// handler throws.
+        /// (location, direction, exchange, fiat, crypto) must be non-null, or this handler throws; a
+        /// missing user leaves its button blank and disabled.
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
@@ -60,8 +60,10 @@ namespace Admin_Panel_Escrow.Views
             Id.Text        = selectedDeal.id.ToString();
             // The buttons show the user names, and each opens a separate UserCard for that side of
             // the deal.
-            CryptoUserBtn.Content = selectedDeal.CryptoUser.name;
-            FiatUserBtn.Content = selectedDeal.FiatUser.name;
+            CryptoUserBtn.Content = selectedDeal.CryptoUser?.name;
+            FiatUserBtn.Content = selectedDeal.FiatUser?.name;
+            CryptoUserBtn.IsEnabled = selectedDeal.CryptoUser != null;
+            FiatUserBtn.IsEnabled = selectedDeal.FiatUser != null;
         }
 
         private void CryptoUserBtn_Click(object sender, RoutedEventArgs e)

@@ -41,10 +41,11 @@ namespace Admin_Panel_Escrow.Views
             newTextBlock.Inlines.Add(hyperLink);
             // All blocks sit in one Grid cell, so they are stacked using top margins. Each new
             // block starts at the previous block's top plus its rendered height plus 10. For
-            // example, top 0 and height 16 gives the next block a top of 26. ActualHeight stays 0
-            // until layout has run.
+            // example, top 0 and height 16 gives the next block a top of 26. Layout is run first,
+            // as ActualHeight stays 0 until it has.
             if (files.Count > 0)
             {
+                MainGrid.UpdateLayout();
                 TextBlock lastBlock = files.Last();
                 double offset = lastBlock.ActualHeight + 10;
                 newTextBlock.Margin = new Thickness(10, lastBlock.Margin.Top + offset, 10, lastBlock.Margin.Bottom);

@@ -64,7 +64,7 @@ namespace Admin_Panel_Escrow.Views
         {
             // XOR keeps deals where the user is on exactly one side. A deal where the same user is
             // both the fiat and the crypto side is left out.
-            return deals.FindAll(x => (x.FiatUser.id == currentUser.id) ^ (x.CryptoUser.id == currentUser.id));
+            return deals.FindAll(x => (x.FiatUser?.id == currentUser.id) ^ (x.CryptoUser?.id == currentUser.id));
         }
 
         /// <summary>

@@ -323,8 +323,9 @@ namespace Admin_Panel_Escrow.Views
         }
 
         /// <summary>
-        /// Filters the user grid on each key press; an empty or blank box restores the full list.
-        /// Contains is case-sensitive and throws if a user has a null name, email or created_at.
+        /// Filters the user grid on each key release, once the key's text is in the box; an empty or
+        /// blank box restores the full list. Contains is case-sensitive and throws if a user has a
+        /// null name, email or created_at.
         /// </summary>
         private void SearchInput_KeyDown(object sender, KeyEventArgs e)
         {
