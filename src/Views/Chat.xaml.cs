@@ -20,7 +20,7 @@ namespace Admin_Panel_Escrow.Views
     public partial class Chat : Window
     {
         Disput currentDisput;
-        PusherController pusherControlelr;
+        PusherController pusherController;
         PresenceChannel prChannel;
         FilleStorage filleStorage;
         List<TextBlock> messages = new List<TextBlock>();
@@ -29,7 +29,7 @@ namespace Admin_Panel_Escrow.Views
         {
             InitializeComponent();
             this.currentDisput = currentDisput;
-            this.pusherControlelr = p_c;
+            this.pusherController = p_c;
             this.filleStorage = new FilleStorage();
             this.filleStorage.Show();
         }
@@ -102,7 +102,7 @@ namespace Admin_Panel_Escrow.Views
             };
 
             DisputsController disp_c = new DisputsController();
-            this.prChannel = await pusherControlelr.PusherConnectAsync();
+            this.prChannel = await pusherController.PusherConnectAsync();
             var progress = new Progress<MsgBody>(msg => {
                 this.renderMessage(msg);
             });
