@@ -63,7 +63,7 @@ namespace Admin_Panel_Escrow.Views
         {
             if(msg.user_id != null)
             {
-                if (msg.user_id.ToString() == currentDisput.arbiter_id.ToString())
+                if (msg.user_id == currentDisput.arbiter_id)
                 {
                     this.AddMessage(new AdminMessage(currentDisput.DisputArbitr, msg.msg, currentDisput.id, msg.created_at));
                 }

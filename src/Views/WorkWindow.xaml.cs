@@ -46,7 +46,7 @@ namespace Admin_Panel_Escrow.Views
 
         private void loadData()
         {
-             _data = Admin_Panel_Escrow.HttpDataFeed.Data.Instatiate();
+            _data = Data.Instatiate();
             Deals = _data.Deals;
             DisputsOpen = _data.OpenDisputs;
             DisputsActive = _data.ActiveDisputs;
@@ -330,7 +330,7 @@ namespace Admin_Panel_Escrow.Views
         private void SearchInput_KeyDown(object sender, KeyEventArgs e)
         {
 
-            if (String.IsNullOrWhiteSpace(SearchInput.Text) || String.IsNullOrEmpty(SearchInput.Text))
+            if (String.IsNullOrWhiteSpace(SearchInput.Text))
             {
 
                 UsersTable.ItemsSource = _data.Users;
